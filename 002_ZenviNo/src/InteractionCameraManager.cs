@@ -7,6 +7,10 @@ namespace ZenviNo {
 
         object[] allInteractions;
 
+        void Start () {
+            allCameras = FindObjectsOfType<InterfaceCamera>();
+        }
+
         /// <summary>
         /// Queries each camera under a new left click; the result is not used.
         /// </summary>

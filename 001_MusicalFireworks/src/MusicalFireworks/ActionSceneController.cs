@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine.Advertisements;
 using ZenviNo;
 using PeltaVel;
+using Stores;
 using VisualizerStudio;
 
 namespace MusicalFireworks

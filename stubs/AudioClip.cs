@@ -1,0 +1,19 @@
+// Stand-in for Unity's AudioClip (engine stand-in; no sound data, see README).
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public int samples { get; private set; }
+        public int channels { get; private set; }
+        public int frequency { get; private set; }
+
+        public float length => frequency > 0 ? (float)samples / frequency : 0f;
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+        }
+
+        public override string ToString() => $"AudioClip {name} {length:0.0}s";
+    }
+}

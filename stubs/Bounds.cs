@@ -1,0 +1,12 @@
+// Part of the Unity engine stand-in: an axis-aligned bounding box.
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; }
+        public Vector3 extents => size * 0.5f;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+    }
+}
