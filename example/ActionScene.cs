@@ -52,6 +52,8 @@ namespace Example
             GameObject camera = Obj("Main Camera", null, typeof(Camera), typeof(VRCamPivot), typeof(ZenviNo.InterfaceCamera));
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0, 0, -50);
+            // The game's streamers start at y -20 (z 0) and -40 (z 50): below the screen only for a view under 43 degrees.
+            camera.GetComponent<Camera>().fieldOfView = 40;
             camera.GetComponent<VRCamPivot>().enabled = false;
             Obj("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
             Obj("Screen Manager", null, typeof(ScreenManager));
@@ -74,10 +76,10 @@ namespace Example
             Button("Custom Music", hud, controller, "CustomMusicButton");
             Button("City", hud, controller, "PlayCityButton");
             GameObject volume = Button("Volume", hud, controller, "MusicSlider");
-            volume.AddComponent<Slider>();
+            volume.AddComponent<Slider>().value = 1f;
             Button("Streamer", hud, controller, "StreamerButtonDown").GetComponent<UIAction>().releaseMessage = "StreamerButtonUp";
             for (int i = 1; i <= 6; i++)
-                Control<ZenviNo.Button>("Sample " + i, camera, new Vector3(2 * i - 7, -4, 10), Vector2.one, controller, "MusicSampleButton");
+                Control<ZenviNo.Button>("Sample " + i, camera, new Vector3(2 * i - 7, -3, 10), Vector2.one, controller, "MusicSampleButton");
 
             GameObject chosen = Obj("Chosen Ones", hud, typeof(CanvasGroup), typeof(ChosenOnesMenu));
             chosen.GetComponent<ChosenOnesMenu>().fireworkDatabase = database;

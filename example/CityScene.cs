@@ -33,8 +33,10 @@ namespace Example
             Set(city, "mainContent", content);
             Set(city, "stopButton", stop);
             Set(city, "playButton", play);
+            AudioClip[] clips = ActionScene.Clips();
+            controller.GetComponent<AudioSource>().clip = clips[0];
             Set(city, "music", controller.GetComponent<AudioSource>());
-            Set(city, "musicClips", ActionScene.Clips());
+            Set(city, "musicClips", clips);
             Set(city, "fireworkDatabase", database);
             Set(city, "camPivot", pivot.transform);
             Set(city, "actionSceneLoader", SceneLoader("Action Scene Loader", "Action"));

@@ -9,6 +9,8 @@ namespace Example
     {
         public static void BuildControls()
         {
+            // The desktop folder, where MediaCamera saves; .NET names it only once it exists.
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Desktop"));
             GameObject camera = Obj("Interface Camera", null, typeof(InterfaceCamera), typeof(AspectLock), typeof(CustomRenderSettings),
                 typeof(ClearMouseEventMask), typeof(MediaCamera), typeof(AudioSource));
             Set(camera.GetComponent<AspectLock>(), "aspectWidth", 3);

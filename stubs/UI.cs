@@ -17,7 +17,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Color color = new Color(1f, 1f, 1f, 1f);
 
-        public override string ToString() => $"Image sprite={(sprite != null ? sprite.name : "none")}" + (enabled ? "" : " disabled");
+        public override string ToString() => $"Image sprite={(sprite != null ? sprite.name : "none")}";
     }
 
     public class Text : MonoBehaviour
