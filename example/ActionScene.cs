@@ -22,7 +22,7 @@ namespace Example
         {
             GameObject peony = Prefab("Firework Peony", typeof(ParticleSystem), typeof(FireworkScatterEffect), typeof(ZenviNo.TimedObjectDestructor));
             GameObject willow = Prefab("Firework Willow", typeof(ParticleSystem), typeof(FireworkScatterEffect), typeof(ZenviNo.TimedObjectDestructor));
-            GameObject image = Prefab("Firework Image", typeof(ParticleSystem), typeof(ParticleTexture), typeof(ZenviNo.TimedObjectDestructor));
+            GameObject image = Prefab("Firework Image", typeof(ParticleSystem), typeof(FireworkScatterEffect), typeof(ParticleTexture), typeof(ZenviNo.TimedObjectDestructor));
             image.GetComponent<ParticleSystem>().enableEmission = false;
             Set(image.GetComponent<ParticleTexture>(), "source", Texture("Firework Image Art", 8, 8));
             GameObject streamer = Prefab("Firework Streamer", typeof(ParticleSystem), typeof(Streamer));

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; }
-        public Vector3 extents => size * 0.5f;
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
     }

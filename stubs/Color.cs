@@ -9,11 +9,7 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white => new(1, 1, 1);
-        public static Color black => new(0, 0, 0);
-        public static Color red => new(1, 0, 0);
-        public static Color green => new(0, 1, 0);
         public static Color blue => new(0, 0, 1);
-        public static Color clear => new(0, 0, 0, 0);
 
         public static bool operator ==(Color p, Color q)
         {

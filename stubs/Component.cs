@@ -15,7 +15,6 @@ namespace UnityEngine
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 
@@ -52,9 +51,7 @@ namespace UnityEngine
             EngineHost.AddTimer(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke() { EngineHost.timers.RemoveAll(t => t.owner == this); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }

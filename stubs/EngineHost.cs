@@ -51,7 +51,6 @@ namespace UnityEngine
             time += dt;
             Time.deltaTime = dt;
             Time.time = (float)time;
-            Time.frameCount = frame;
             var live = new List<Component>();
             foreach (GameObject go in SceneObjects())
                 if (go.activeInHierarchy) live.AddRange(go.components);

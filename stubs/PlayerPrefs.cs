@@ -18,9 +18,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        // Nothing to flush: the preferences live in memory only.
-        public static void Save() { }
     }
 }

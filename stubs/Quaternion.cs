@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
         public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
@@ -33,28 +32,6 @@ namespace UnityEngine
             // v' = v + 2w(u x v) + 2 u x (u x v), with u the vector part.
             Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
-        }
-
-        // Inverse of Euler: the rotation matrix is Ry * Rx * Rz.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2 * (y * z - w * x), m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
-                float cx = Mathf.Sqrt(m10 * m10 + m11 * m11); // |cos(x angle)|
-                bool locked = cx < 1e-3f; // gimbal lock: put all of the yaw in y
-                float ey = locked ? Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z))
-                                  : Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                float ez = locked ? 0 : Mathf.Atan2(m10, m11);
-                return new(Wrap(Mathf.Atan2(-m12, cx)), Wrap(ey), Wrap(ez));
-            }
-        }
-
-        static float Wrap(float rad)
-        {
-            float d = rad * Mathf.Rad2Deg % 360;
-            if (d < 0) d += 360;
-            return d >= 360 ? 0 : d;
         }
 
         public override string ToString() => System.FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1}, {w:F1})");

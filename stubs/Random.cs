@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         static System.Random rng = new();
 
-        public static void InitState(int seed) { rng = new(seed); }
 
         // Max is exclusive.
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

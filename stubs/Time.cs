@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup { get { return time; } }
         /// <summary>When set, each frame is 1/captureFramerate seconds; else 1/60 s.</summary>
         public static int captureFramerate { get; set; }

@@ -92,7 +92,6 @@ namespace UnityEngine
             return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 

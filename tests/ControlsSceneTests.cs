@@ -37,11 +37,11 @@ namespace Tests
         public void Z8_CameraRendersWithItsOwnSettingsThenTheScenesAreBack()
         {
             Controls();
-            Set(Get<CustomRenderSettings>("Interface Camera"), "ambientLight", Color.red);
+            Set(Get<CustomRenderSettings>("Interface Camera"), "ambientLight", new Color(1, 0, 0));
             Probe p = Find("Interface Camera").AddComponent<Probe>();
             string scene = Probe.Now();
             Frames(1);
-            Assert.Equal($"True|Linear|{Color.blue}|0.1|10|50|{Color.red}|0.2|0.2", p.Seen);
+            Assert.Equal($"True|Linear|{Color.blue}|0.1|10|50|{new Color(1, 0, 0)}|0.2|0.2", p.Seen);
             Assert.Equal(scene, Probe.Now());
             Assert.All(p.Seen.Split('|').Zip(scene.Split('|')), x => Assert.NotEqual(x.First, x.Second));
         }

@@ -36,29 +36,28 @@ namespace MusicalFireworks
 			{
 				// Wider than the screen: the sides are cut.
 				scale.x = screenAspect / textureAspect;
-				if (alignment == Alignment.Left)
-					offset.x = 0f;
-				else if (alignment == Alignment.Right)
-					offset.x = 1f - scale.x;
-				else
-					offset.x = (1f - scale.x) * 0.5f;
+				offset.x = Offset(1f - scale.x, alignment == Alignment.Left, alignment == Alignment.Right);
 			}
 			else
 			{
 				// Taller than the screen: the top and bottom are cut.
 				scale.y = textureAspect / screenAspect;
-				if (alignment == Alignment.Bottom)
-					offset.y = 0f;
-				else if (alignment == Alignment.Top)
-					offset.y = 1f - scale.y;
-				else
-					offset.y = (1f - scale.y) * 0.5f;
+				offset.y = Offset(1f - scale.y, alignment == Alignment.Bottom, alignment == Alignment.Top);
 			}
 
 			Material material = GetComponent<Renderer>().material;
 			material.mainTexture = texture;
 			material.mainTextureScale = scale;
 			material.mainTextureOffset = offset;
+		}
+
+		/// <summary>
+		/// How much of the cut part lies before the view: none when the low edge stays, all when the
+		/// high edge stays, else half.
+		/// </summary>
+		private static float Offset(float cut, bool keepLowEdge, bool keepHighEdge)
+		{
+			return keepLowEdge ? 0f : keepHighEdge ? cut : cut * 0.5f;
 		}
 	}
 }
