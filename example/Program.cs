@@ -74,7 +74,7 @@ namespace Example
                 case "press":
                 case "down":
                 case "up":
-                    UIAction action = Find(a[0])?.GetComponent<UIAction>();
+                    UIAction action = GameObject.Find(a[0])?.GetComponent<UIAction>();
                     if (action == null) { Console.WriteLine("No active button, toggle or slider named " + a[0] + "."); return; }
                     if (command == "up") action.Release(); else action.Press(a.Length > 1 ? a[1] : null);
                     Frames(1);
@@ -82,7 +82,7 @@ namespace Example
                 case "click":
                     if (a.Length == 1)
                     {
-                        Control control = Find(a[0])?.GetComponent<Control>();
+                        Control control = GameObject.Find(a[0])?.GetComponent<Control>();
                         if (control == null) { Console.WriteLine("No active control named " + a[0] + "."); return; }
                         Input.mousePosition = control.ControlCamera.GetComponent<Camera>().WorldToScreenPoint(control.transform.position);
                     }
@@ -125,8 +125,6 @@ namespace Example
             }
         }
 
-        private static GameObject Find(string name) { return GameObject.Find(name); }
-
         private static void Mouse(bool held)
         {
             Input.SetMouseButton(0, held);
@@ -135,7 +133,7 @@ namespace Example
 
         private static GameObject Pad()
         {
-            GameObject pad = Find("Firework TouchPad");
+            GameObject pad = GameObject.Find("Firework TouchPad");
             if (pad == null) Console.WriteLine("The firework pad is not showing.");
             return pad;
         }

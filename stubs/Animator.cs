@@ -5,28 +5,17 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        // Parallel lists rather than a Dictionary, so Instantiate gives each copy its own parameters.
-        private List<string> boolNames = new List<string>();
-        private List<bool> boolValues = new List<bool>();
+        // The bool parameters that are true; a List, so Instantiate gives each copy its own.
+        private List<string> trueBools = new List<string>();
 
         public void SetBool(string name, bool value)
         {
-            int i = boolNames.IndexOf(name);
-            if (i < 0) { boolNames.Add(name); boolValues.Add(value); }
-            else boolValues[i] = value;
+            trueBools.Remove(name);
+            if (value) trueBools.Add(name);
         }
 
-        public bool GetBool(string name)
-        {
-            int i = boolNames.IndexOf(name);
-            return i >= 0 && boolValues[i];
-        }
+        public bool GetBool(string name) => trueBools.Contains(name);
 
-        public override string ToString()
-        {
-            string s = "Animator";
-            for (int i = 0; i < boolNames.Count; i++) s += $" {boolNames[i]}={boolValues[i]}";
-            return s;
-        }
+        public override string ToString() => "Animator" + string.Concat(trueBools.ConvertAll(n => " " + n + "=True"));
     }
 }

@@ -46,13 +46,7 @@ namespace Tests
         /// <summary>A private field of a script, as the engine's inspector would show it.</summary>
         protected static T Field<T>(object target, string name)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
-                    | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(target);
-            }
-            throw new ArgumentException(name);
+            return (T)Example.Build.FieldOf(target, name).GetValue(target);
         }
 
         protected static List<GameObject> Named(string prefix)
