@@ -15,6 +15,7 @@ namespace Example
             camera.transform.localPosition = new Vector3(0, 40, -120);
             GameObject controller = Obj("Scene Controller", null, typeof(AudioSource), typeof(CitySceneController));
             FireworkDatabase database = ActionScene.Database(null);
+            database.fireworks = System.Array.FindAll(database.fireworks, f => f.Behaviour == FireworkDatabase.FireworkBehaviour.Standard);
             GameObject content = Obj("City", null);
             Obj("Firework TouchPad", null);
             GameObject hud = Obj("City HUD", null);

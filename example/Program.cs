@@ -56,7 +56,7 @@ namespace Example
             {
                 Run(w[0], w.Skip(1).ToArray());
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("Bad arguments for " + w[0] + ". Type help for the commands.");
             }
@@ -108,7 +108,7 @@ namespace Example
                 case "load":
                     if (a[0] == "Controls") SceneController.SetSceneControllerOptions("loaded by the example", DateTime.Now.ToShortTimeString());
                     Application.LoadLevel(a[0]);
-                    Frames(1);
+                    Frames(2);
                     break;
                 case "show":
                     foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())

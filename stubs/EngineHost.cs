@@ -108,14 +108,14 @@ namespace UnityEngine
 
         private static void LoadNow(string level)
         {
-            foreach (GameObject go in SceneObjects())
-                if (go.transform.parent == null && !go.persistent) DestroyNow(go);
-            objects.RemoveAll(go => !go.inScene);
             if (!Scenes.TryGetValue(level, out Action build))
             {
                 Debug.LogError("Scene '" + level + "' couldn't be loaded because it has not been added to the build settings.");
                 return;
             }
+            foreach (GameObject go in SceneObjects())
+                if (go.transform.parent == null && !go.persistent) DestroyNow(go);
+            objects.RemoveAll(go => !go.inScene);
             Application.loadedLevelName = level;
             suspended++;
             try { build(); }

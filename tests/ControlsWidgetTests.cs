@@ -53,7 +53,8 @@ namespace Tests
             Vector3 p = thumb.transform.position;
             Mouse("down", p); Mouse("move", p + Vector3.right * 0.5f); Mouse("move", p + Vector3.right); Mouse("move", p + Vector3.right * 2);
             float v = thumb.GetSliderValue();
-            Assert.InRange(v, 0.3f, 0.9f);
+            // The pointer's last place, projected at the hit's distance (a little beyond the track), not the move before.
+            Assert.Equal(0.7587f, v, 3);
             Assert.Equal(-2 + 4 * v, thumb.transform.localPosition.x, 4);
             Assert.Equal(0f, thumb.transform.localPosition.y);
             Assert.Equal("Log: Slider Thumb at " + v.ToString("0.00"), Logs[^1]);

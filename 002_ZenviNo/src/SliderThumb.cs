@@ -58,9 +58,9 @@ namespace ZenviNo
 
         protected internal override void OnDragged(Vector3 delta)
         {
-            // Uses the current pointer position rather than delta, so the value always tracks the
-            // pointer.
-            m_SliderValue = GetProgressForPosition(ControlCamera.GetInteractionPosition(this).Value);
+            // Uses the current pointer position (the stored one plus this move's delta), so the
+            // value always tracks the pointer.
+            m_SliderValue = GetProgressForPosition(ControlCamera.GetInteractionPosition(this).Value + delta);
             this.UpdatePosition();
 
             if (target != null)
