@@ -49,8 +49,6 @@ namespace UnityEngine
         {
             EngineHost.AddTimer(this, methodName, time, repeatRate);
         }
-
-
     }
 
     public class YieldInstruction { }

@@ -88,7 +88,6 @@ namespace UnityEngine
             return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
         }
 
-
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         public void Translate(Vector3 translation) { position += rotation * translation; }

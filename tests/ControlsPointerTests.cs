@@ -19,7 +19,7 @@ namespace Tests
     public abstract class ControlsWorld : World
     {
         protected const string OK = "Log: Button OK pressed";
-        protected static void Controls() { StartGame(); Run("load Controls"); Frames(1); }
+        protected static void Controls() { StartGame(); Run("load Controls"); }
         protected static InterfaceCamera IC => Get<InterfaceCamera>("Interface Camera");
         protected static Vector3 At(string name) => Find(name).transform.position;
         protected static Vector3 Px(Vector3 world) => Get<Camera>("Interface Camera").WorldToScreenPoint(world);
