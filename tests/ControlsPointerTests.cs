@@ -59,10 +59,13 @@ namespace Tests
         public void Z2_ButtonSendsItsActionOnRelease()
         {
             Controls();
+            var handled = new List<Button>();
+            Get<Button>("OK").ButtonHandler = handled.Add;
             Mouse("down", At("OK"));
             Assert.DoesNotContain(OK, Logs);
             Mouse("up", At("OK"));
             Assert.Single(Logs, OK);
+            Assert.Same(Get<Button>("OK"), Assert.Single(handled));
         }
 
         [Fact]
@@ -117,6 +120,10 @@ namespace Tests
             Run("click 640 360");
             Assert.Same(b, Assert.Single(p.Got));
             Assert.Same(low, b.ControlCamera);
+            // Two cameras of equal depth hand a press over nothing on once, not back and forth.
+            Cam("Twin", 0);
+            Run("click 100 100");
+            Assert.Single(p.Got);
         }
 
         [Fact]

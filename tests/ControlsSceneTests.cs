@@ -68,7 +68,7 @@ namespace Tests
             {
                 Run("key Space");
                 string file = Assert.Single(Shots());
-                Assert.Matches(@"/ZTest \d+-\d+-\d+-\d+\.png$", file);
+                Assert.Matches(@"/ZTest \d{2}-\d{2}-\d{2}-\d{3}-00000\.png$", file);
                 byte[] png = File.ReadAllBytes(file);
                 Assert.Equal((2560, 1440), ((png[18] << 8) | png[19], (png[22] << 8) | png[23]));
                 Assert.True(Field<bool>(media, "drawGUI"));
@@ -89,7 +89,7 @@ namespace Tests
                 for (int i = 0; i < 3000; i++)
                 {
                     DateTime t = now.AddMilliseconds(i);
-                    File.WriteAllText($"{Desk}/ZTest {t.Hour}-{t.Minute}-{t.Second}-{t.Millisecond}.png", "x");
+                    File.WriteAllText($"{Desk}/ZTest {t:HH-mm-ss-fff}-00000.png", "x");
                 }
                 Run("key Space");
                 Assert.False(Field<int>(media, "id") > 0 || Field<bool>(media, "drawGUI"));

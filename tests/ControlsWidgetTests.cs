@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using ZenviNo;
@@ -49,6 +51,8 @@ namespace Tests
         {
             Controls();
             var thumb = Get<SliderThumb>("Thumb");
+            var values = new List<float>();
+            thumb.ValueChangedHandler = s => values.Add(s.GetSliderValue());
             Assert.Equal(-1f, thumb.transform.localPosition.x);
             Vector3 p = thumb.transform.position;
             Mouse("down", p); Mouse("move", p + Vector3.right * 0.5f); Mouse("move", p + Vector3.right); Mouse("move", p + Vector3.right * 2);
@@ -58,6 +62,8 @@ namespace Tests
             Assert.Equal(-2 + 4 * v, thumb.transform.localPosition.x, 4);
             Assert.Equal(0f, thumb.transform.localPosition.y);
             Assert.Equal("Log: Slider Thumb at " + v.ToString("0.00"), Logs[^1]);
+            thumb.SetSliderValue(0.5f);
+            Assert.Equal(new[] { v, 0.5f }, values.Skip(values.Count - 2));
         }
 
         [Fact]

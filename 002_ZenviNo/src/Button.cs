@@ -31,6 +31,7 @@ namespace ZenviNo
         /// </summary>
         protected internal override void OnReleased(Vector3 delta)
         {
+            ButtonHandler?.Invoke(this);
             if (target != null)
             {
                 // Notifies through SendMessage with the method name in action, passing this

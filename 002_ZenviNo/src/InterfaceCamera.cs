@@ -297,12 +297,13 @@ namespace ZenviNo {
         }
 
         /// <summary>
-        /// Picks the deepest camera at or below this one's depth, other than this one, that has
-        /// bleeding prevention on; null if none.
+        /// Picks the deepest camera after this one in the sorted list (so at or below its depth, and
+        /// two of equal depth never hand a press back and forth) that has bleeding prevention on;
+        /// null if none.
         /// </summary>
         private InterfaceCamera Next() {
             InterfaceCamera cam = null;
-            for (int i = 0; i < allInterfaceCameras.Count; i++) {
+            for (int i = allInterfaceCameras.IndexOf(this) + 1; i < allInterfaceCameras.Count; i++) {
                 if (allInterfaceCameras[i].myCamera.depth > this.myCamera.depth) {
                     continue;
                 }

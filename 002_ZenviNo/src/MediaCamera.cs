@@ -46,9 +46,9 @@ namespace ZenviNo
 
         private string GetNameFormatted()
         {
-            // Time of day down to the millisecond keeps names unique within a day. Two captures in
-            // the same millisecond share a name, and the second one is skipped.
-            return (DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second + "-" + DateTime.Now.Millisecond);
+            // Time of day down to the millisecond, padded so names sort in capture order, then the
+            // capture count, so captures within one clock tick still get names of their own.
+            return DateTime.Now.ToString("HH-mm-ss-fff") + "-" + id.ToString("D5");
         }
 
         private void OnGUI()

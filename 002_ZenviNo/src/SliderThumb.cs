@@ -62,6 +62,7 @@ namespace ZenviNo
             // value always tracks the pointer.
             m_SliderValue = GetProgressForPosition(ControlCamera.GetInteractionPosition(this).Value + delta);
             this.UpdatePosition();
+            ValueChangedHandler?.Invoke(this);
 
             if (target != null)
             {
@@ -86,12 +87,13 @@ namespace ZenviNo
         }
 
         /// <summary>
-        /// Clamps the value, moves the thumb and notifies the target just as a drag would.
+        /// Clamps the value, moves the thumb and notifies the handler and the target just as a drag would.
         /// </summary>
         public void SetSliderValue(float newValue)
         {
             m_SliderValue = Mathf.Clamp01(newValue);
             this.UpdatePosition();
+            ValueChangedHandler?.Invoke(this);
 
             if (target != null)
             {

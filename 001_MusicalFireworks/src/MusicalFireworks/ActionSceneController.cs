@@ -390,7 +390,7 @@ namespace MusicalFireworks
 		public void FireworkPadDragBegan(UnityEngine.EventSystems.BaseEventData eventData, bool isHighPressure)
 		{
 			UnityEngine.EventSystems.PointerEventData pointerEvent = eventData as UnityEngine.EventSystems.PointerEventData;
-			float camDistance = camZoomMode == CameraZoomMode.Big ? 50 : 100;
+			float camDistance = camZoomMode == CameraZoomMode.Big || !this.mainContent.activeSelf ? 50 : 100;
 			
 			Vector3 clickPos = Camera.main.ScreenToWorldPoint(new Vector3(pointerEvent.position.x, pointerEvent.position.y, camDistance));
 			
@@ -404,7 +404,7 @@ namespace MusicalFireworks
 		public void FireworkPadDrag(UnityEngine.EventSystems.BaseEventData eventData, bool isHighPressure)
 		{
 			UnityEngine.EventSystems.PointerEventData pointerEvent = eventData as UnityEngine.EventSystems.PointerEventData;
-			float camDistance = camZoomMode == CameraZoomMode.Big ? 50 : 100;
+			float camDistance = camZoomMode == CameraZoomMode.Big || !this.mainContent.activeSelf ? 50 : 100;
 			
 			Vector3 clickPos = Camera.main.ScreenToWorldPoint(new Vector3(pointerEvent.position.x, pointerEvent.position.y, camDistance));
 			
@@ -550,8 +550,8 @@ namespace MusicalFireworks
 		public override void PlayButton()
 		{
 			base.PlayButton();
-			// Restores the main show's zoom even when the city content is active.
-			SetCamZoomMode(show.ZoomMode);
+			// Restores the zoom of the show that plays: the city one while the city content is active.
+			SetCamZoomMode(this.mainContent.activeSelf ? show.ZoomMode : cityShow.ZoomMode);
 		}
 
 
@@ -635,6 +635,7 @@ namespace MusicalFireworks
 				byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + sender.name);
 				Texture2D customBackground = Texture2DCreator.FromBytes(bytes);
 				backgroundPlane.SetTexture(customBackground);
+				if(webTex != null) webTex.Stop();
 
                 Camera.main.GetComponent<VRCamPivot>().enabled = false;
 			}
@@ -725,10 +726,12 @@ namespace MusicalFireworks
 
 		private void SetBackgroundToWebCam(int index)
 		{
-			// Made once; later calls reuse the first camera even if index differs.
+			// Made once; later calls reuse the first camera even if index differs. A device with no
+			// camera keeps its background.
+			if(WebCamTexture.devices.Length == 0) return;
 			if(webTex == null)
 			{
-				// The index is clamped to the last device; with no devices this still fails.
+				// The index is clamped to the last device.
 				webTex = new WebCamTexture(WebCamTexture.devices[Mathf.Min(index, WebCamTexture.devices.Length -1)].name);
 				// A request only; the device may deliver another resolution.
 				webTex.requestedWidth = 1920; webTex.requestedHeight = 1080;
